@@ -284,8 +284,8 @@ public class Form1 : Form
         try
         {
             string computerName = ".";
-            string moniker = "winmgmts:\\\\" + computerName + "\\root\\cimv2";
-            object wmi = Interaction.GetObject(moniker, null);
+            object locator = Interaction.CreateObject("WbemScripting.SWbemLocator");
+            object wmi = locator.GetType().InvokeMember("ConnectServer", BindingFlags.InvokeMethod, null, locator, new object[2] { computerName, "root\\cimv2" }, CultureInfo.CurrentCulture);
             string sid = TextBox1.Text.Replace("\\", "\\\\").Replace("'", "\\'");
             object objSID = wmi.GetType().InvokeMember("Get", BindingFlags.InvokeMethod, null, wmi, new object[1] { "Win32_SID.SID='" + sid + "'" }, CultureInfo.CurrentCulture);
             TextBox2.Text = Conversions.ToString(objSID.GetType().InvokeMember("AccountName", BindingFlags.GetProperty, null, objSID, null, CultureInfo.CurrentCulture));
