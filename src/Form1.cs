@@ -55,7 +55,7 @@ public class Form1 : Form
     [STAThread]
     public static void Main()
     {
-        Application.Run((Form)new Form1());
+        Application.Run(new Form1());
     }
 
     public Form1()
@@ -65,9 +65,9 @@ public class Form1 : Form
 
     protected override void Dispose(bool disposing)
     {
-        if (disposing && (object)components != null)
+        if (disposing && components != null)
         {
-            ((IDisposable)components).Dispose();
+            components.Dispose();
         }
         base.Dispose(disposing);
     }
