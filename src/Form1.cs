@@ -188,15 +188,15 @@ public class Form1 : Form
         [MethodImpl(MethodImplOptions.Synchronized)]
         set
         {
-            EventHandler value2 = Button1_Click;
+            EventHandler handler = Button1_Click;
             if (_Button1 != null)
             {
-                _Button1.Click -= value2;
+                _Button1.Click -= handler;
             }
             _Button1 = value;
             if (_Button1 != null)
             {
-                _Button1.Click += value2;
+                _Button1.Click += handler;
             }
         }
     }
